@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum GoogleGender {
+
+    /// <summary>
+    /// Unknown is 0, so an unset gender reads as Unknown.
+    /// </summary>
+    Unknown = 0, Male = 1, Female = 2
+
+}
