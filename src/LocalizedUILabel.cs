@@ -39,8 +39,8 @@ public class LocalizedUILabel : UILabel
             string localization = Localizator.GetString(match.Value);
             // The -1 and +1 widen the cut by one character on each side, removing the brackets
             // along with the key.
-            output = output.Substring(0, match.Index - 1 - pos) +
-                localization + output.Substring(match.Index + match.Length + 1 - pos);
+            output = output.Substring(0, match.Index - 1 + pos) +
+                localization + output.Substring(match.Index + match.Length + 1 + pos);
             //inc. the read portion of string to its length
             pos += localization.Length - match.Length - 2;
            

@@ -200,15 +200,14 @@ namespace RENLEZA
         }
 
         /// <summary>
-        /// Uses the same cap as StartSinglePlayerGame; at the last allowed number it goes to the
-        /// menu instead.
+        /// Starts NextSingleLevel, which StartSinglePlayerGame already advanced; when the cap kept
+        /// it from advancing, it goes to the menu instead.
         /// </summary>
         public void LoadNext()
         {
-            if (NextSingleLevel + 1 < CampaignLevelsCount)
+            if (NextSingleLevel > CurrentSingleLevel)
             {
-                NextSingleLevel++;
-                LoadLevel(GetLevelName());
+                StartSinglePlayerGame();
             }
             else
             {

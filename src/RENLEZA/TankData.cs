@@ -1,6 +1,7 @@
 namespace RENLEZA
 {
     using UnityEngine;
+    using RENLEZA.Tools;
 
     /// <summary>
     /// Per-tank upgrade level, saved under the tank type name plus "_level". A level of 0 means

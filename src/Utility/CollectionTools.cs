@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Utility
+namespace CT.Utility
 {
 	public static class CollectionTools
 	{

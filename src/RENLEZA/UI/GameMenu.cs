@@ -41,6 +41,8 @@ namespace RENLEZA.UI
 			// Raises OnStartGame each time the loading curtain finishes a tween pair, in either
 			// direction.
 			UILoading.instance.AddOnFinished (OnLoadingHided);
+			GameGUI.OnCurrent_A += MenuNode_OnGameGUI;
+			PauseMenu.OnCurrent_A += MenuNode_OnPause;
 		}
 
 		void OnLoadingHided ()

@@ -29,11 +29,11 @@ namespace RENLEZA.UI
 		
 		void Start()
 		{
-			starsCount = LevelStats.GetLevelStats (SingleGameType.Campaign, level, LevelStats.LevelType.Campaign);
+			starsCount = LevelStats.GetLevelStats(LevelLoadingController.CurrentWorld, level, LevelStats.LevelType.Campaign);
 			// Level 1 is always open; any other level opens once the previous level or this one
 			// has at least one star.
 			available = (level == 1)
-				|| LevelStats.GetLevelStats(SingleGameType.Campaign, (level - 1), LevelStats.LevelType.Campaign) > 0
+				|| LevelStats.GetLevelStats(LevelLoadingController.CurrentWorld, (level - 1), LevelStats.LevelType.Campaign) > 0
 					|| starsCount > 0;
 			
 			levelText.text = level.ToString();
@@ -51,8 +51,8 @@ namespace RENLEZA.UI
 				if (LevelLoadingController.NextSingleLevel == 0) {
 					// Centres here when the next level and this level both lack stars, or when
 					// this is level 50.
-					if (   (LevelStats.GetLevelStats(SingleGameType.Campaign, (level + 1), LevelStats.LevelType.Campaign) <= 0
-						&& LevelStats.GetLevelStats(SingleGameType.Campaign, (level), LevelStats.LevelType.Campaign) == 0) 
+					if (   (LevelStats.GetLevelStats(LevelLoadingController.CurrentWorld, (level + 1), LevelStats.LevelType.Campaign) <= 0
+						&& LevelStats.GetLevelStats(LevelLoadingController.CurrentWorld, (level), LevelStats.LevelType.Campaign) == 0) 
 						|| level == 50 )
 					{
 						CenterCamera(true);
