@@ -1,0 +1,4 @@
+namespace CT.Ads
+{
+    public enum AdsState { Any, On, Off }
+}

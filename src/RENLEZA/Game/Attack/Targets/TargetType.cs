@@ -1,0 +1,6 @@
+namespace RENLEZA.Game.Attack.Targets
+{
+    public enum TargetType { Tank, Base }
+
+    public enum ChangeTarget { KeepCurrent, ChangeToBetter }
+}

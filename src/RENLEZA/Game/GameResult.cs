@@ -1,0 +1,4 @@
+namespace RENLEZA.Game
+{
+    public enum GameResult { Victory, Defeat }
+}

@@ -1,0 +1,4 @@
+namespace RENLEZA.Game.UI
+{
+    public enum GameStat { Accuracy, Health, Kills }
+}
