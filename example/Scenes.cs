@@ -58,7 +58,7 @@ public static class Scenes
             data.levelStats = new TankLevelStats[4];
             for (int l = 0; l < 4; l++)
             {
-                TankLevelStats stats = Add<TankLevelStats>("Level" + l, data.transform);
+                TankLevelStats stats = data.levelStats[l] = Add<TankLevelStats>("Level" + l, data.transform);
                 stats.health = 3 + i + l;
                 stats.speed = 6 - i + l;
                 stats.damage = 2 + 2 * i + l;

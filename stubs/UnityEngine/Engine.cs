@@ -32,6 +32,9 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            // Ends the last run as quitting would: OnApplicationQuit, then every object destroyed.
+            Quit();
+            foreach (var g in objects.ToArray()) if (g.transform.parent == null && !g.IsAsset) Kill(g);
             foreach (var g in objects) g.destroyed = true;
             foreach (var c in components) c.destroyed = true;
             objects.Clear(); components.Clear(); routines.Clear(); destroyQueue.Clear(); scenes.Clear(); gui.Clear(); keys.Clear();

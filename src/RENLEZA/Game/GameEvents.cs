@@ -38,10 +38,8 @@ namespace RENLEZA.Game
                 _instance = this;
                 NetLevelSetup.Instance.OnGameReady += NetLevelSetup_OnGameReady;
                 NetLevelSetup.Instance.OnInitCompleted += NetLevelSetup_OnInitCompleted;
-                if (GameMenu.GameInstance != null)
-                    GameMenu.GameInstance.OnStartGame += GameMenu_OnStartGame;
-                if (TargetManager.instance != null)
-                    TargetManager.instance.GetProvider(Team.A).OnAllEnemiesDestroyed += TargetProvider_OnAllEnemiesDestroyed;
+                GameMenu.GameInstance.OnStartGame += GameMenu_OnStartGame;
+                TargetManager.instance.GetProvider(Team.A).OnAllEnemiesDestroyed += TargetProvider_OnAllEnemiesDestroyed;
             }
             else
             {
