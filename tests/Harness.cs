@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using RENLEZA;
@@ -17,8 +18,10 @@ public static class Game
         EngineHost.PlayerPrefsPath = Path.GetTempFileName();
         EngineHost.Reset();
         // Fresh prefs: the statics that cache them are read again, as in a new run.
-        typeof(LevelStats).TypeInitializer.Invoke(null, null);
-        typeof(UserSettings).TypeInitializer.Invoke(null, null);
+        const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static;
+        typeof(LevelStats).GetMethod("Init", hidden).Invoke(null, null);
+        typeof(UserSettings).GetField("soundVolume", hidden).SetValue(null, PlayerPrefs.GetFloat("SoundVolume", 1f));
+        typeof(UserSettings).GetField("musicVolume", hidden).SetValue(null, PlayerPrefs.GetFloat("MusicVolume", 0.5f));
         typeof(LevelLoadingController).GetProperty("CurrentSingleLevel").SetValue(null, 0);
         LevelLoadingController.NextSingleLevel = 0;
         Log.Clear();

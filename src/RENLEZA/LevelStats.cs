@@ -32,7 +32,8 @@ namespace RENLEZA
         static LevelStats()
         {
             // Copies old "Level{i}" entries to the new campaign keys, so "Level0" goes to "1_1_1".
-            // Only a positive Level0 triggers the copy.
+            // Only a positive Level0 triggers the copy, which then clears it so later starts keep
+            // the new results.
             if (PlayerPrefsPlus.GetInt("Level0") > 0)
             {
                 for (int i = 0; i < LEVELS_COUNT; i++)
@@ -40,6 +41,7 @@ namespace RENLEZA
                     int stats = PlayerPrefsPlus.GetInt("Level" + i, 0);
                     PlayerPrefsPlus.SetInt(1 + "_" + 1 + "_" + (i + 1), stats);
                 }
+                PlayerPrefsPlus.SetInt("Level0", 0);
             }
 
             // The static constructor always loads the tables, so later isInited checks find them
