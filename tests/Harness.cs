@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Text;
 using UnityEngine;
 using RENLEZA;
@@ -7,21 +9,28 @@ using RENLEZA;
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the game as the example host does, on fresh player prefs, and drives it with the host's commands.
+/// Starts the game as the example host does and drives it with the host's commands.
 /// </summary>
 public static class Game
 {
     public static readonly StringBuilder Log = new StringBuilder();
 
+    /// <summary>A first run: fresh player prefs.</summary>
     public static void Start(string scene = "Menu", int frames = 1)
     {
         EngineHost.PlayerPrefsPath = Path.GetTempFileName();
+        Restart(scene, frames);
+    }
+
+    /// <summary>A new run on the same player prefs: the statics that cache them read them again.</summary>
+    public static void Restart(string scene = "Menu", int frames = 1)
+    {
         EngineHost.Reset();
-        // Fresh prefs: the statics that cache them are read again, as in a new run.
         const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Static;
-        typeof(LevelStats).GetMethod("Init", hidden).Invoke(null, null);
-        typeof(UserSettings).GetField("soundVolume", hidden).SetValue(null, PlayerPrefs.GetFloat("SoundVolume", 1f));
-        typeof(UserSettings).GetField("musicVolume", hidden).SetValue(null, PlayerPrefs.GetFloat("MusicVolume", 0.5f));
+        typeof(LevelStats).GetField("isInited", hidden).SetValue(null, false);
+        Reread(typeof(LevelStats));
+        Reread(typeof(UserSettings));
+        typeof(Player).GetField("_instance", hidden).SetValue(null, null);
         typeof(LevelLoadingController).GetProperty("CurrentSingleLevel").SetValue(null, 0);
         LevelLoadingController.NextSingleLevel = 0;
         Log.Clear();
@@ -29,6 +38,16 @@ public static class Game
         Scenes.Register();
         Application.LoadLevel(scene);
         Wait(frames);
+    }
+
+    // Runs a static constructor's body again (TypeInitializer.Invoke does not, once it has run).
+    static void Reread(Type type)
+    {
+        DynamicMethod method = new DynamicMethod("cctor", null, null, type.Module, true);
+        ILGenerator il = method.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        ((Action)method.CreateDelegate(typeof(Action)))();
     }
 
     public static void Do(params string[] commands)

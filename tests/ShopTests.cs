@@ -1,8 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Loader;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -98,41 +94,27 @@ public class ShopTests
         }
     }
 
-    // A new run, as a new process: a fresh copy of the game's statics reading the prefs file
-    // (TypeInitializer.Invoke does not run an already-run static constructor again on .NET 10).
-    static Type NewRun(string prefs)
-    {
-        Assembly game = new AssemblyLoadContext(null, true).LoadFromAssemblyPath(typeof(LevelStats).Assembly.Location);
-        game.GetType("UnityEngine.EngineHost").GetField("PlayerPrefsPath").SetValue(null, prefs);
-        return game.GetType("RENLEZA.LevelStats");
-    }
-
-    static object Call(Type type, string method, params object[] args) => type.GetMethod(method).Invoke(null, args);
-
-    static object Campaign(Type run) => Enum.ToObject(run.GetNestedType("LevelType"), 0);
-
-    static int Stars(Type run, int level) => (int)Call(run, "GetLevelStats", 1, level, Campaign(run));
-
-    static object Prefs(Type run, string method, params object[] args) => Call(run.Assembly.GetType("UnityEngine.PlayerPrefs"), method, args);
+    static int Stars(int level) => LevelStats.GetLevelStats(1, level, LevelStats.LevelType.Campaign);
 
     [Fact]
     public void LevelStatsKeepTheBestAndCopyOldKeys()
     {
-        string prefs = Path.GetTempFileName();
-        Type run = NewRun(prefs);
-        Call(run, "SetLevelStats", 1, 3, Campaign(run), 2);
-        Call(run, "SetLevelStats", 1, 3, Campaign(run), 1);
-        Assert.Equal(2, Stars(run, 3));
-        Assert.Equal(2, Prefs(run, "GetInt", "1_1_3", 0));
-        Assert.Equal(2, Stars(NewRun(prefs), 3));
+        Game.Start("Menu", 0);
+        LevelStats.SetLevelStats(1, 3, LevelStats.LevelType.Campaign, 2);
+        LevelStats.SetLevelStats(1, 3, LevelStats.LevelType.Campaign, 1);
+        Assert.Equal(2, Stars(3));
+        Assert.Equal(2, PlayerPrefs.GetInt("1_1_3", 0));
+        Game.Restart("Menu", 0);
+        Assert.Equal(2, Stars(3));
 
-        Prefs(run, "SetInt", "Level0", 3);
-        Prefs(run, "SetInt", "Level4", 1);
-        run = NewRun(prefs);
-        Assert.Equal(new[] { 3, 0, 1 }, new[] { 1, 2, 5 }.Select(l => Stars(run, l)));
-        Assert.Equal(1, Prefs(run, "GetInt", "1_1_5", 0));
+        PlayerPrefs.SetInt("Level0", 3);
+        PlayerPrefs.SetInt("Level4", 1);
+        Game.Restart("Menu", 0);
+        Assert.Equal(new[] { 3, 0, 1 }, new[] { 1, 2, 5 }.Select(l => Stars(l)));
+        Assert.Equal(1, PlayerPrefs.GetInt("1_1_5", 0));
         // The copy runs once: a result saved after it survives the next start.
-        Call(run, "SetLevelStats", 1, 2, Campaign(run), 3);
-        Assert.Equal(3, Stars(NewRun(prefs), 2));
+        LevelStats.SetLevelStats(1, 2, LevelStats.LevelType.Campaign, 3);
+        Game.Restart("Menu", 0);
+        Assert.Equal(3, Stars(2));
     }
 }

@@ -73,7 +73,7 @@ namespace UnityEngine
         public bool isPlaying => EngineHost.clock < endsAt;
         public void Play() => endsAt = clip ? EngineHost.clock + clip.length : -1f;
         public void Stop() => endsAt = -1f;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { if (clip) endsAt = Mathf.Max(endsAt, EngineHost.clock + clip.length); }
 
         internal override void CopyFrom(Component src)
         {
