@@ -308,6 +308,7 @@ public class MatchTests
             Assert.Equal("WinMenu", Node);
             Assert.Equal(new[] { false, better, better }, Stars.Select(Shown));
             Assert.Equal(better ? 2 : 1, LevelStars);
+            Assert.Equal(better ? 20 : 0, MatchGold); // only the player's kills earn their gold
         }
     }
 }

@@ -150,7 +150,6 @@ namespace UnityEngine
         }
 
         internal static int SceneIndex(string name) => scenes.FindIndex(s => s.name == name);
-        internal static int SceneCount => scenes.Count;
         internal static void Label(string text) => gui.Add(text);
     }
 
@@ -177,12 +176,6 @@ namespace UnityEngine
         {
             int index = EngineHost.SceneIndex(name);
             if (index < 0) Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-            else EngineHost.Load(index);
-        }
-
-        public static void LoadLevel(int index)
-        {
-            if (index < 0 || index >= EngineHost.SceneCount) Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
             else EngineHost.Load(index);
         }
     }
@@ -254,10 +247,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 
     public sealed class DisallowMultipleComponent : Attribute { }
