@@ -121,7 +121,6 @@ namespace UnityEngine
     {
         internal static readonly Material Default = new Material("Default-Diffuse");
         public Material(string name) { this.name = name; }
-        public Material(Material source) { name = source.name; }
     }
 
     public class Texture : Object
