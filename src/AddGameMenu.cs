@@ -6,11 +6,11 @@
 public class AddGameMenu : UnityEngine.MonoBehaviour
 {
     public UnityEngine.GameObject gameMenuPref;
+    // Serialized, so the instance is still held after a reload and enabling again spawns no copy.
+    [UnityEngine.SerializeField]
     private UnityEngine.GameObject gm;
     private void OnEnable()
     {
-        // gm is not serialized, so it is null again after a reload, and enabling again can spawn
-        // another copy.
         if(gm == null)
             gm = UnityEngine.Object.Instantiate(gameMenuPref, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.GameObject;
     }

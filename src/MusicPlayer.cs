@@ -81,9 +81,9 @@ public class MusicPlayer : MonoBehaviour
 		if (instance == null || instance == this)
 		{
 			instance = this;
-			DontDestroyOnLoad(this.gameObject);
 			// DontDestroyOnLoad holds only for root objects, so the player is detached first.
 			this.transform.parent = null;
+			DontDestroyOnLoad(this.gameObject);
 			LoadMusic();
 			aSource = GetComponent<AudioSource>();
 			VolumeToSettings();
@@ -225,8 +225,9 @@ public class MusicPlayer : MonoBehaviour
 		else if (all_List.Count > 0)
 		{
 			clips = all_List;
-			menuTrack = false;
-			gameTrack = false;
+			// The fallback track counts as this place's, so Update does not replace it every frame.
+			menuTrack = InMenu;
+			gameTrack = InGame;
 		}
 
 		if (clips != null)

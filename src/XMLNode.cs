@@ -47,6 +47,12 @@ public class XMLNode: Hashtable {
 				continue;
 			}
 
+			if(item is XMLNode)
+			{
+				currentNode = (XMLNode)item;
+				continue;
+			}
+
 			// A missing key returns null, which the typed getters pass through.
 			return item;
 		}

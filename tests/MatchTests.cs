@@ -84,6 +84,29 @@ public class MatchTests
     }
 
     [Fact]
+    public void AnAttackerPlayerWaitsItsShotDelayAndLetsGoOfTheControlsWithItsTank()
+    {
+        Enter();
+        MyTank.SetMaxHP(1000);
+        NetAttackerPlayer net = Me.GetComponent<NetAttackerPlayer>();
+        Object.DestroyImmediate(net);
+        AttackerPlayer player = Me.AddComponent<AttackerPlayer>();
+        (player.tankTower, player.shotDelay, player.cooldownTime, player.cooldownInc) = (net.tankTower, 0.3f, 1, 0.4f);
+        int shots = 0;
+        player.OnShot += b => shots++;
+        Tap(-8, -6);
+        Assert.Equal(0, shots);
+        Game.Wait(10);
+        Tap(-8, -6);
+        Assert.Equal(1, shots);
+        Game.Wait(10);
+        Object.Destroy(Me);
+        Game.Wait(1);
+        PlayerControls.Instance.Shot();
+        Assert.Equal(1, shots);
+    }
+
+    [Fact]
     public void EnemiesTargetThePlayerAndFireWithSpread()
     {
         Enter();
@@ -258,7 +281,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void DropChanceIsAPercentOfAHundredAndOneRolls()
+    public void DropChanceIsAPercent()
     {
         Enter();
         var prefab = TankDataManager.instance.GetTankData(TankType.Light).tankPrefabTeam2;
@@ -270,8 +293,7 @@ public class MatchTests
         }
         var drops = Object.FindObjectsOfType<DropController>();
         Assert.Equal(300, drops.Count(d => d.dropType == DropController.DropType.Health));
-        // Chance 0 still passes the rolls from 100 to 101, about one in 101.
-        Assert.InRange(drops.Count(d => d.dropType == DropController.DropType.Gold), 0, 9);
+        Assert.Equal(0, drops.Count(d => d.dropType == DropController.DropType.Gold));
     }
 
     [Fact]

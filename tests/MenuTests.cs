@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using RENLEZA;
@@ -56,6 +58,15 @@ public class MenuTests
         Assert.Equal("Main", Node);
         Game.Do("key Escape", "wait 2");
         Assert.True(Node == "Exit" && Active("ExitPanel"));
+    }
+
+    [Fact]
+    public void AButtonWithoutItsPressTweenMovesAtOnce()
+    {
+        ToMain();
+        Object.DestroyImmediate(Game.Get<TweenScale>("SettingsButton"));
+        Game.Do("click SettingsButton", "wait 1");
+        Assert.Equal("Settings", Node);
     }
 
     [Fact]
@@ -195,6 +206,32 @@ public class MenuTests
         Assert.Equal((true, "game"), (Music.isPlaying, Music.clip.name));
         Game.Do("key Escape", "wait 15", "click PauseMenuButton", "wait 10");
         Assert.Equal(("Menu", "menu"), (Application.loadedLevelName, Music.clip.name));
+    }
+
+    [Fact]
+    public void Music_AFallbackTrackKeepsPlaying_APlayerUnderAnotherObjectOutlivesTheScene()
+    {
+        string music = Path.Combine(System.AppContext.BaseDirectory, "Resources", "Music");
+        File.Move(Path.Combine(music, "Menu", "menu.wav"), Path.Combine(music, "menu.wav"));   // none left for the menu
+        try
+        {
+            Game.Start();
+            var clips = new HashSet<string>();
+            for (int i = 0; i < 20; i++, Game.Wait(1))
+                clips.Add(Music.clip.name);
+            Assert.Single(clips);
+        }
+        finally
+        {
+            File.Move(Path.Combine(music, "menu.wav"), Path.Combine(music, "Menu", "menu.wav"));
+        }
+
+        EngineHost.Reset();
+        EngineHost.RegisterScene("T", () => Build.Add<MusicPlayer>("Music", Build.Go("Holder").transform));
+        EngineHost.RegisterScene("U", () => { });
+        Application.LoadLevel("T");
+        Application.LoadLevel("U");
+        Assert.NotNull(Object.FindObjectOfType<MusicPlayer>());
     }
 
     [Fact]

@@ -33,6 +33,7 @@ public class ShopTests
         Assert.Equal("Medium tank", Game.Text("TankName"));
         Assert.Equal("2", Game.Text("RequiredLevel"));
         Assert.Null(Game.Find("StatsWidget"));
+        Assert.Null(Game.Find("UpgradeButton")); // locked: not for sale
 
         Game.Do("center LightShopTank");
         Gold.Make(250);

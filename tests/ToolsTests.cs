@@ -46,6 +46,10 @@ public class ToolsTests
         Assert.Null(Game.Get<Renderer>("WallEnd1"));
         Collider wall = Assert.Single(Game.Find("WallGroup").GetComponentsInChildren<Collider>());
         Assert.Equal(("Collider", new Vector3(0, 0.5f, 0), new Vector3(3, 1, 1)), (wall.name, wall.transform.position, wall.transform.localScale));
+        ColliderMaker maker = Game.Get<ColliderMaker>("WallGroup");
+        maker.enabled = false;
+        maker.enabled = true;
+        Assert.Single(Game.Find("WallGroup").GetComponentsInChildren<Collider>());
 
         Material red = new Material("Red"), blue = new Material("Blue"), green = new Material("Green");
         Transform block = null, wallGroup = null, loader = null;
@@ -53,8 +57,13 @@ public class ToolsTests
         Renderer[] painted = null;
         Renderer hidden = null;
         AddGameMenu addMenu = null;
+        GameObject combiner = null;
+        MeshFilter part = null;
         Scene(() =>
         {
+            combiner = Build.Cube("Combiner", null, new Vector3(5, 0, 0), Vector3.one, red);
+            combiner.AddComponent<CombineChildren>();
+            part = Cube(combiner.transform, red).GetComponent<MeshFilter>();
             GameObject grid = Go("Grid");
             grid.AddComponent<Round>().roundValue = 4;
             block = Go("Block", grid.transform, 1.13f, -1.13f, 0.3f).transform;
@@ -83,7 +92,11 @@ public class ToolsTests
         Assert.Equal(("Slot", new Vector3(3, 0, 4)), (crate.parent.name, crate.position));
         addMenu.enabled = false;
         addMenu.enabled = true;
+        UnityEngine.Object.Instantiate(addMenu.gameObject); // as a reload rebuilds it from its serialized fields
         Assert.Single(EngineHost.SceneObjects, o => o.name == "GameMenuPrefab(Clone)");
+        // One material: the combiner's own renderer draws both cubes.
+        Assert.True(combiner.GetComponent<Renderer>()?.enabled);
+        Assert.Equal(2 * part.mesh.vertices.Length, combiner.GetComponent<MeshFilter>().mesh.vertices.Length);
     }
 
     [Fact]
@@ -105,7 +118,7 @@ public class ToolsTests
         AutoDestruct hide = null, remove = null;
         GameObject panel = null;
         SmoothFollow follow = null;
-        TweenController slide = null;
+        TweenController slide = null, drawer = null;
         UIWidget widget = null;
         ButtonEventControl button = null;
         Scene(() =>
@@ -128,6 +141,11 @@ public class ToolsTests
             tween.duration = 0.2f;
             slide = panel.AddComponent<TweenController>();
             slide.forwardTweenPosition = tween;
+            TweenPosition drawIn = Add<TweenPosition>("Drawer"), drawOut = drawIn.gameObject.AddComponent<TweenPosition>();
+            drawIn.from = drawOut.to = new Vector3(0, -100, 0);
+            drawIn.duration = drawOut.duration = 0.2f;
+            drawer = drawIn.gameObject.AddComponent<TweenController>();
+            (drawer.forwardTweenPosition, drawer.backTweenPosition) = (drawIn, drawOut);
             widget = Add<UIWidget>("Widget");
             widget.gameObject.AddComponent<SmartBasedOn>().targetWidget = widget;
             button = Add<ButtonEventControl>("Button");
@@ -136,6 +154,7 @@ public class ToolsTests
         });
         icon.HideAndDestroy();
         slide.Show();
+        drawer.Show();
         Game.Wait(8);
         Assert.InRange(icon.GetComponent<UISprite>().color.a, 0.1f, 0.9f);
         Assert.True(hide.gameObject.activeSelf && remove != null);
@@ -147,8 +166,16 @@ public class ToolsTests
         Assert.Equal((new Vector3(1.8f, 1.8f, 1.8f), new Vector3(2, 2, 2)), (pressed, button.transform.localScale));
 
         slide.Hide();
+        drawer.Hide();
         EngineHost.SetScreen(720, 1280);
         Game.Wait(25);
+        Assert.False(drawer.gameObject.activeSelf);
+        drawer.Show();
+        Game.Wait(3);
+        Assert.InRange(drawer.transform.localPosition.y, -90, -10); // slides in again
+        drawer.Hide();
+        Game.Wait(1);
+        Assert.True(drawer.gameObject.activeSelf);
         Assert.True(icon == null && hide != null && !hide.gameObject.activeSelf && remove == null && !panel.activeSelf);
         Assert.Equal(new Vector3(0, -100, 0), panel.transform.localPosition);
         Assert.Equal(UIWidget.AspectRatioSource.Free, widget.keepAspectRatio);
@@ -198,6 +225,8 @@ public class ToolsTests
         Assert.Equal("b", doc.GetValue("shop>0>item>1>@id"));
         Assert.Equal("Sword", doc.GetNode("shop>0>item>0>name>0")["_text"]);
         Assert.Null(doc.GetValue("shop>0>price"));
+        XMLNode outer = new XMLNode { ["item"] = doc.GetNode("shop>0>item>1") };
+        Assert.Equal("b", outer.GetValue("item>@id"));
 
         var list = Enumerable.Range(0, 20).ToList();
         list.Shuffle();

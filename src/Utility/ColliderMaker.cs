@@ -26,10 +26,12 @@ namespace Utility{
 				Collider[] cols = gameObject.GetComponentsInChildren<Collider>();
 				foreach (Collider col in cols)
 				{
-					// Every child collider except ones named "Collider" is removed before a new
-					// one is built, so the box from an earlier run survives alongside the new one.
+					// Every child collider is removed before a new one is built, and the box from
+					// an earlier run goes with its object.
 					if (col.name != "Collider")
 						DestroyImmediate(col);
+					else
+						DestroyImmediate(col.gameObject);
 				}
 				
 				Vector3 pos = (two.position + one.position) / 2;

@@ -33,7 +33,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject g = target as GameObject ?? (target as Component)?.gameObject;
-            if (g) g.kept = true;
+            if (g && g.transform.parent == null) g.kept = true; // as in Unity, root objects only
         }
 
         public static Object FindObjectOfType(Type type) => Live(type).FirstOrDefault();

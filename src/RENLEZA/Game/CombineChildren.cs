@@ -92,8 +92,8 @@ namespace RENLEZA.Game
                         hashtable.Add(sharedMaterials[k], arrayList);
                     }
                     // In the editor the source renderer is only disabled; in a player it is
-                    // destroyed.
-                    if (Application.isEditor)
+                    // destroyed, except this object's own, which may take the combined mesh.
+                    if (Application.isEditor || renderer.gameObject == base.gameObject)
                     {
                         renderer.enabled = false;
                     }

@@ -41,8 +41,8 @@ namespace RENLEZA.Game
             foreach (var dv in DropVariants)
             {
                 // Each variant rolls on its own, so several drops can appear at once. Chance is a
-                // percentage: Chance 30 passes for rolls from 70 to 101, about 31 of 101.
-                var rndChance = UnityEngine.Random.Range(0f, 101f);
+                // percentage: Chance 30 passes for rolls from 70 to 100.
+                var rndChance = UnityEngine.Random.Range(0f, 100f);
 
                 if (rndChance >= 100f - dv.Chance)
                 {

@@ -46,10 +46,14 @@ namespace RENLEZA.UI
 			if (changeSprite)
 				SetTexture(pressed);
 			
-			if (changeScale)
+			if (changeScale && tweenScale)
 				tweenScale.PlayForward();
 			else
+			{
+				if (changeSprite)
+					SetTexture(normal);
 				ActionAfterClick();
+			}
 		}
 		
 		public virtual void ActionAfterClick()

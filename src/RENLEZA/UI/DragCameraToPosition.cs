@@ -46,9 +46,8 @@ namespace RENLEZA.UI
 			// scroll units.
 			draggableCamera.Scroll (-0.005f * Mathf.Clamp(targetDelta, -5f, 5f));
 
-			// The check is one-sided: once the target lies less than 1 unit ahead or anywhere
-			// behind, the countdown to stop begins.
-			if (!dampimg && targetDelta < 1.0f) {
+			// Once the target lies less than 1 unit away on either side, the countdown to stop begins.
+			if (!dampimg && Mathf.Abs(targetDelta) < 1.0f) {
 				dampimg = true;
 				dampTimer = 0.0f;
 			}

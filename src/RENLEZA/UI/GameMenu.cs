@@ -35,7 +35,6 @@ namespace RENLEZA.UI
 		{
 			base.Awake ();
 			RENLEZA.Game.GameEvents.instance.OnGameOver += OnGameOver;
-			// Subscribed on GameEvents, while OnDestroy removes ShowGameGUI from LevelController.
 			RENLEZA.Game.GameEvents.instance.OnGameStarted += ShowGameGUI;
 			RENLEZA.Game.NetLevelSetup.Instance.OnGameReady += OnGameReady;
 			// Raises OnStartGame each time the loading curtain finishes a tween pair, in either
@@ -53,8 +52,8 @@ namespace RENLEZA.UI
 
 		void OnDestroy()
 		{
-			if(LevelController.Instance != null)
-				LevelController.Instance.OnGameStarted -= ShowGameGUI;
+			if(RENLEZA.Game.GameEvents.instance != null)
+				RENLEZA.Game.GameEvents.instance.OnGameStarted -= ShowGameGUI;
 			
 			if (RENLEZA.Game.GameEvents.instance != null)
 				RENLEZA.Game.GameEvents.instance.OnGameOver -= OnGameOver;

@@ -126,6 +126,7 @@ namespace RENLEZA.UI
                 else
                 {
                     singleBack = false;
+                    doubleBackTimer = 0;
                     DoubleBack();
                 }
             }

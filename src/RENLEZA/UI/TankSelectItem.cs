@@ -32,13 +32,13 @@ namespace RENLEZA.UI
 				lockedWidget.SetActive(true);
 				unlockedWidget.SetActive(false);
 				requiredLevelLabel.text = tankData.reqLevel.ToString();
-				// The collider is never turned back on here, even if the tank later unlocks.
 				GetComponent<Collider>().enabled = false;
 			}
 			else
 			{
 				lockedWidget.SetActive(false);
 				unlockedWidget.SetActive(true);
+				GetComponent<Collider>().enabled = true;
 			}
 		}
 		

@@ -55,12 +55,17 @@ namespace RENLEZA.UI {
             }
 
             forward = true;
+            // After a back tween the forward one has ended, so it starts again from the beginning.
+            if (backTweenPosition) {
+                forwardTweenPosition.ResetToBeginning();
+            }
             forwardTweenPosition.PlayForward();
         }
 
         public void Hide() {
             forward = false;
             if (backTweenPosition) {
+                backTweenPosition.ResetToBeginning();
                 backTweenPosition.PlayForward();
             }
             else {

@@ -69,9 +69,8 @@ namespace RENLEZA.UI
                 lockedWidget.SetActive(false);
             }
 
-            // This runs after the lock branch, so a locked tank with a nonzero price still ends up
-            // with its action button shown.
-            if (tankData.currentStats.upgradePrice == 0)
+            // A locked tank, or one with nothing left to buy, has no action button.
+            if (tankData.level == 0 || tankData.currentStats.upgradePrice == 0)
             {
                 actionButtonWidget.SetActive(false);
             }

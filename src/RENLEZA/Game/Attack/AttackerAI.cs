@@ -31,7 +31,8 @@ namespace RENLEZA.Game.Attack {
             } else {
                 AttemptShot();
 
-                shotTimer = 0;
+                // Keeps a missed chance's one-second penalty.
+                shotTimer = Mathf.Min(0, shotTimer - shotDelay);
             }
         }
 

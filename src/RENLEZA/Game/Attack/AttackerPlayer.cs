@@ -22,6 +22,10 @@ namespace RENLEZA.Game.Attack {
 
             tankTower.UpdateTowerRotation();
 
+            if (shotTimer < shotDelay) {
+                shotTimer += ds.dTime;
+            }
+
             if (cooldownTimer > 0) {
                 cooldownTimer -= ds.dTime;
             } else if (cooldownTimer <= 0) {
@@ -47,6 +51,12 @@ namespace RENLEZA.Game.Attack {
 
             if (cooldownTimer > cooldownTime) {
                 cooldown = true;
+            }
+        }
+
+        void OnDestroy() {
+            if (PlayerControls.Instance) {
+                PlayerControls.Instance.OnPlayerShot -= PlayerControls_OnPlayerShot;
             }
         }
     }//class
