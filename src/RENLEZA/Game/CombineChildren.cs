@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 namespace RENLEZA.Game
 {
@@ -55,15 +56,15 @@ namespace RENLEZA.Game
             // pairing, with renderers at least as long as filters.
             if (this.filters.Length == 0)
             {
-                this.filters = base.GetComponentsInChildren<MeshFilter>();
+                this.filters = GetComponentsInChildren<MeshFilter>();
                 this.renderers = new Renderer[this.filters.Length];
                 for (int i = 0; i < this.renderers.Length; i++)
                 {
                     this.renderers[i] = this.filters[i].GetComponent<Renderer>();
                 }
             }
-            Matrix4x4 worldToLocalMatrix = base.transform.worldToLocalMatrix;
-            System.Collections.Hashtable hashtable = new System.Collections.Hashtable();
+            Matrix4x4 worldToLocalMatrix = transform.worldToLocalMatrix;
+            Hashtable hashtable = new Hashtable();
             for (int j = 0; j < this.filters.Length; j++)
             {
                 MeshFilter meshFilter = this.filters[j];
@@ -81,62 +82,62 @@ namespace RENLEZA.Game
                         // Extra material slots reuse the last submesh: three materials on a
                         // two-submesh mesh use submeshes 0, 1, 1.
                         meshInstance.subMeshIndex = System.Math.Min(k, meshInstance.mesh.subMeshCount - 1);
-                        System.Collections.ArrayList arrayList = (System.Collections.ArrayList)hashtable[sharedMaterials[k]];
+                        ArrayList arrayList = (ArrayList)hashtable[sharedMaterials[k]];
                         if (arrayList != null)
                         {
                             arrayList.Add(meshInstance);
                             continue;
                         }
-                        arrayList = new System.Collections.ArrayList();
+                        arrayList = new ArrayList();
                         arrayList.Add(meshInstance);
                         hashtable.Add(sharedMaterials[k], arrayList);
                     }
                     // In the editor the source renderer is only disabled; in a player it is
                     // destroyed, except this object's own, which may take the combined mesh.
-                    if (Application.isEditor || renderer.gameObject == base.gameObject)
+                    if (Application.isEditor || renderer.gameObject == gameObject)
                     {
                         renderer.enabled = false;
                     }
                     else
                     {
-                        UnityEngine.Object.Destroy(renderer);
+                        Destroy(renderer);
                     }
                 }
             }
-            foreach (System.Collections.DictionaryEntry entry in hashtable)
+            foreach (DictionaryEntry entry in hashtable)
             {
-                System.Collections.ArrayList arrayList3 = (System.Collections.ArrayList)entry.Value;
-                MeshCombineUtility.MeshInstance[] combines = (MeshCombineUtility.MeshInstance[])arrayList3.ToArray(typeof(MeshCombineUtility.MeshInstance));
+                ArrayList arrayList = (ArrayList)entry.Value;
+                MeshCombineUtility.MeshInstance[] combines = (MeshCombineUtility.MeshInstance[])arrayList.ToArray(typeof(MeshCombineUtility.MeshInstance));
                 // With one material the mesh goes on this object, reusing its filter and renderer
                 // when present. Otherwise each material gets its own child with an identity local
                 // transform, matching the local-space vertices.
                 if (hashtable.Count == 1)
                 {
-                    MeshFilter filter = base.GetComponent<MeshFilter>();
+                    MeshFilter filter = GetComponent<MeshFilter>();
                     if (!filter)
                     {
-                        filter = base.gameObject.AddComponent<MeshFilter>();
+                        filter = gameObject.AddComponent<MeshFilter>();
                     }
-                    MeshRenderer renderer2 = base.GetComponent<MeshRenderer>();
-                    if (!renderer2)
+                    MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
+                    if (!meshRenderer)
                     {
-                        renderer2 = base.gameObject.AddComponent<MeshRenderer>();
+                        meshRenderer = gameObject.AddComponent<MeshRenderer>();
                     }
                     filter.mesh = MeshCombineUtility.Combine(combines, this.generateTriangleStrips);
-                    renderer2.material = (Material)entry.Key;
-                    renderer2.enabled = true;
+                    meshRenderer.material = (Material)entry.Key;
+                    meshRenderer.enabled = true;
                 }
                 else
                 {
                     GameObject go = new GameObject("Combined mesh");
-                    go.transform.parent = base.transform;
+                    go.transform.parent = transform;
                     go.transform.localScale = Vector3.one;
                     go.transform.localRotation = Quaternion.identity;
                     go.transform.localPosition = Vector3.zero;
-                    MeshFilter local2 = go.AddComponent<MeshFilter>();
-                    MeshRenderer renderer3 = go.AddComponent<MeshRenderer>();
-                    renderer3.material = (Material)entry.Key;
-                    local2.mesh = MeshCombineUtility.Combine(combines, this.generateTriangleStrips);
+                    MeshFilter meshFilter = go.AddComponent<MeshFilter>();
+                    MeshRenderer meshRenderer = go.AddComponent<MeshRenderer>();
+                    meshRenderer.material = (Material)entry.Key;
+                    meshFilter.mesh = MeshCombineUtility.Combine(combines, this.generateTriangleStrips);
                 }
             }
         }
