@@ -44,11 +44,7 @@ public static class UserSettings
 
     public static float goldMultiplier
     {
-        get
-        {
-            float mult = 1;
-            return mult;
-        }
+        get { return 1; }
     }
 
     public static void SetSoundVolume(float volume)

@@ -42,7 +42,7 @@ public class XMLNode: Hashtable {
 			object item = currentNode[xpath[i]];
 			if(item is ArrayList)
 			{
-				currentNodeList = (XMLNodeList)(item as ArrayList);
+				currentNodeList = (XMLNodeList)item;
 				isList = true;
 				continue;
 			}

@@ -7,15 +7,14 @@ public class XMLNodeList : ArrayList
 	/// </summary>
 	public XMLNode Pop()
 	{
-		XMLNode XMLNode = null;
-		XMLNode = (XMLNode)this[base.Count - 1];
-		base.Remove(XMLNode);
-		return XMLNode;
+		XMLNode node = (XMLNode)this[Count - 1];
+		Remove(node);
+		return node;
 	}
 	public int Push(XMLNode item)
 	{
-		base.Add(item);
+		Add(item);
 		// Returns the new count, not the index of the added node.
-		return base.Count;
+		return Count;
 	}
 }

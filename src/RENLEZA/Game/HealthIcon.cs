@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mathf = UnityEngine.Mathf;
 
 namespace RENLEZA.Game
 {

@@ -83,8 +83,7 @@ namespace RENLEZA.Game
             state = State.InstantiatePlayer;
 
             Team teamNumber = (Team)team;
-            GameObject instObject = null;
-            instObject = InstController.instance.InstantiatePlayer(Player.instance.selectedTankType, teamNumber, startPos, false);
+            GameObject instObject = InstController.instance.InstantiatePlayer(Player.instance.selectedTankType, teamNumber, startPos, false);
 
             if (this.OnInitCompleted != null)
             {

@@ -50,10 +50,8 @@ namespace RENLEZA.UI.Nodes
         {
             if (currentState != nextState)
             {
-                NodeState nS = nextState;
-                NodeState cs = currentState;
                 currentState = nextState;
-                switch (nS)
+                switch (currentState)
                 {
 
                     case NodeState.Active:
