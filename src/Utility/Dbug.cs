@@ -16,7 +16,7 @@ namespace Utility
         void Awake()
         {
             // node must be assigned, or Awake throws.
-            node.OnCurrent_A += new MenuNode.OnNewState(node_OnCurrent_A);
+            node.OnCurrent_A += node_OnCurrent_A;
         }
 
         void node_OnCurrent_A()

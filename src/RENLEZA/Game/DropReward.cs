@@ -26,7 +26,7 @@ namespace RENLEZA.Game
         void Awake()
         {
             // Requires a Destroyable on the same GameObject.
-            GetComponent<Destroyable>().OnDead += new Destroyable.Dead(Destroyable_OnDead);
+            GetComponent<Destroyable>().OnDead += Destroyable_OnDead;
         }
 
         void Destroyable_OnDead(int attacker)

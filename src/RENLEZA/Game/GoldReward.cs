@@ -64,11 +64,9 @@ namespace RENLEZA.Game
         {
             // Must subscribe before the player is placed; otherwise picked-up gold is never
             // counted.
-            NetLevelSetup.Instance.OnInitCompleted +=
-                new NetLevelSetup.initCompleted(NetLevelSetup_OnInitCompleted);
+            NetLevelSetup.Instance.OnInitCompleted += NetLevelSetup_OnInitCompleted;
 
-            TargetManager.instance.OnDeadRegistered +=
-                new TargetManager.deadRegistered(TargetManager_OnDeadRegistered);
+            TargetManager.instance.OnDeadRegistered += TargetManager_OnDeadRegistered;
         }
 
         void NetLevelSetup_OnInitCompleted(GameObject player)
