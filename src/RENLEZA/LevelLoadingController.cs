@@ -127,13 +127,13 @@ namespace RENLEZA
             {
                 if (MultiGameType == MultiGameType.Duel)
                 {
-                    // The integer overload excludes the upper bound, so this picks 1 to 5,
-                    // matching DuelLevelsCount.
-                    levelNumber = UnityEngine.Random.Range(1, 6);
+                    // The integer overload excludes the upper bound, so this picks 1 to
+                    // DuelLevelsCount.
+                    levelNumber = UnityEngine.Random.Range(1, DuelLevelsCount + 1);
                 }
                 else if (MultiGameType == MultiGameType.Deathmatch)
                 {
-                    levelNumber = UnityEngine.Random.Range(1, 1);
+                    levelNumber = UnityEngine.Random.Range(1, DeathmatchLevelsCount + 1);
                 }
             }
 

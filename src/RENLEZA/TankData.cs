@@ -71,9 +71,9 @@ namespace RENLEZA
 
         public void CheckUnlock()
         {
-            // A reqLevel of 0 unlocks at once; otherwise campaign level reqLevel must have a stat
-            // above 0, and the first argument is passed as 1.
-            if (reqLevel == 0 || LevelStats.GetLevelStats(1, reqLevel, LevelStats.LevelType.Campaign) > 0)
+            // A reqLevel of 0 unlocks at once; otherwise campaign level reqLevel of the current
+            // world must have a stat above 0.
+            if (reqLevel == 0 || LevelStats.GetLevelStats(LevelLoadingController.CurrentWorld, reqLevel, LevelStats.LevelType.Campaign) > 0)
                 Upgrade();
         }
 

@@ -53,7 +53,7 @@ namespace RENLEZA.UI
 					// this is level 50.
 					if (   (LevelStats.GetLevelStats(LevelLoadingController.CurrentWorld, (level + 1), LevelStats.LevelType.Campaign) <= 0
 						&& LevelStats.GetLevelStats(LevelLoadingController.CurrentWorld, (level), LevelStats.LevelType.Campaign) == 0) 
-						|| level == 50 )
+						|| level == LevelLoadingController.CampaignLevelsCount )
 					{
 						CenterCamera(true);
 					}
