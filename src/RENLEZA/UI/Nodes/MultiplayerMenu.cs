@@ -1,5 +1,3 @@
-#pragma warning disable 693
-
 namespace RENLEZA.UI.Nodes {
 
     /// <summary>
@@ -8,4 +6,3 @@ namespace RENLEZA.UI.Nodes {
     public class MultiplayerMenu : GameMenu { }
 
 }
-#pragma warning restore 693
