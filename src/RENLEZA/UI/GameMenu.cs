@@ -52,11 +52,11 @@ namespace RENLEZA.UI
 
 		void OnDestroy()
 		{
-			if(RENLEZA.Game.GameEvents.instance != null)
-				RENLEZA.Game.GameEvents.instance.OnGameStarted -= ShowGameGUI;
-			
 			if (RENLEZA.Game.GameEvents.instance != null)
+			{
+				RENLEZA.Game.GameEvents.instance.OnGameStarted -= ShowGameGUI;
 				RENLEZA.Game.GameEvents.instance.OnGameOver -= OnGameOver;
+			}
 
 			if (RENLEZA.Game.NetLevelSetup.Instance != null)
 				RENLEZA.Game.NetLevelSetup.Instance.OnGameReady -= OnGameReady;
